@@ -973,6 +973,16 @@ namespace DalvaRen
 		}
 
 
+		/// <summary>
+		/// The main entry point for the application.
+		/// </summary>
+		[STAThread]
+		static void Main(string[] args)
+		{
+			CommandLine = args;
+			Application.Run(new Form1());
+		}
+
 		public static string[] CommandLine;
 		public static PACProgrammType DefinitionPACProgrammType;
 		public enum PACProgrammType

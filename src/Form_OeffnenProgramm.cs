@@ -359,7 +359,7 @@ namespace DalvaRen
 			// nix ausgewählt
 			if(AuswahlAusListBox < 0)
 			{
-                Form_MessageBoxOK frmMessageboxOK = new Form_MessageBoxOK("Kein Programm ausgwählt","Editor","No program selected","Editor");
+                Form_MessageBoxOK frmMessageboxOK = new Form_MessageBoxOK("Kein Programm ausgewählt","Editor","No program selected","Editor");
 				frmMessageboxOK.ShowDialog();
 				return;
 			}

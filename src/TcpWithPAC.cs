@@ -24,13 +24,13 @@ namespace DalvaRen
 		//
 		//	damit ist die Ansterung der Fähigkeiten des PPC möglich
 		//----------------------------------------------------------------------
-		private const string  WinPAC_CmdSendeVersionsInfo_1000 = "";   // Sendekommando bekomme Versionsinfo
+		private const string  WinPAC_CmdSendeVersionsInfo_1000 = "\u00011000\u0002\u000300\u0004";   // Sendekommando bekomme Versionsinfo
 		private const string WinPAC_CmdInitSendeProgramm_0100 = "\u00010100\u0002"; // Sendekommando wird erst später ausgewertet
 		private const string WinPAC_CmdSendeProgramm_0101 = "\u00010100\u0002"; // Sendekommando trägt die 2 die Zeichenkette ein wird erst später bearbeitet
 		private const string WinPAC_CmdHoleProgramm_1101 = "\u00011101\u0002"; 
 		private const string WinPAC_CmdLoescheProgramm_0102 = "\u00010102\u0002"; 
-		private const string WinPAC_CmdGetProgrammVerszeichnis_1103 =  "";
-		private const string WinPAC_CmdSendeSyntaxFehlerString_1104 = "";
+		private const string WinPAC_CmdGetProgrammVerszeichnis_1103 =  "\u00011103\u0002\u000300\u0004";
+		private const string WinPAC_CmdSendeSyntaxFehlerString_1104 = "\u00011104\u0002\u000300\u0004";
 		private const string WinPAC_CmdGetStatus_190B =  "";   // Sendekommando bekomme Status
 		private const string WinPAC_CmdSetDownlaodUngueltig_1101 =  "";
 
