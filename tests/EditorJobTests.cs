@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 using DalvaRen;
 using Microsoft.WindowsCE.Forms;
@@ -47,7 +49,7 @@ namespace DalvaRen.Tests
 
 			Beantworte(Menue("menuItem_DateiOeffnen").PerformClick, ("Form_OeffnenProgramm", f =>
 			{
-				liste = new List<object>(System.Linq.Enumerable.Cast<object>(Feld<ListBox>(f, "listBox_PacProgramme").Items));
+				liste = new List<object>(Enumerable.Cast<object>(Feld<ListBox>(f, "listBox_PacProgramme").Items));
 				filterWaehlbar = Feld<ComboBox>(f, "comboBox_ProgrammTypen").Enabled;
 				Waehle("KONTUR.PNC").Item2(f);
 			}));
@@ -185,7 +187,7 @@ namespace DalvaRen.Tests
 			InputPanel panel = Feld<InputPanel>(Editor, "inputPanel1");
 			Assert.True(panel.Enabled);
 			bool imDialog = true;
-			(string, System.Action<Form>) nein = ("Form_MessageBoxYesNo", f =>
+			(string, Action<Form>) nein = ("Form_MessageBoxYesNo", f =>
 			{
 				imDialog = panel.Enabled;
 				Feld<Button>(f, "button_No").PerformClick();

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -35,7 +36,7 @@ namespace DalvaRen.Tests
 			File.WriteAllText(Path.Combine(Ordner, "ABLAUF.PAB"), "REF(X)\n");
 			// 32000 characters as stored, and 31000 that grow to 32000 when each CR gets its LF
 			File.WriteAllText(Path.Combine(Ordner, "GROSS.PNX"), new string('X', Form1.MAX_ANZAHL_ZEICHEN_TEXTBOX));
-			File.WriteAllText(Path.Combine(Ordner, "LANG.PNX"), string.Concat(System.Linq.Enumerable.Repeat(new string('Y', 30) + "\n", 1000)));
+			File.WriteAllText(Path.Combine(Ordner, "LANG.PNX"), string.Concat(Enumerable.Repeat(new string('Y', 30) + "\n", 1000)));
 			if (steuerung == null)
 			{
 				steuerung = new Steuerung();
@@ -149,7 +150,7 @@ namespace DalvaRen.Tests
 				timer.Interval = 50;
 				timer.Tick += delegate
 				{
-					foreach (Form dialog in new List<Form>(System.Linq.Enumerable.Cast<Form>(Application.OpenForms)))
+					foreach (Form dialog in new List<Form>(Enumerable.Cast<Form>(Application.OpenForms)))
 					{
 						if (!dialog.Modal || !dialog.Visible || beantwortet.Contains(dialog))
 							continue;
