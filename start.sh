@@ -5,8 +5,8 @@ set -euo pipefail
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
 dotnet build -nologo -v q src/DalvaRen.csproj
-dotnet build -nologo -v q stubs/PACSteuerung/PACSteuerung.csproj
 if ! (exec 3<>/dev/tcp/127.0.0.1/11000) 2>/dev/null; then
+	dotnet build -nologo -v q stubs/PACSteuerung/PACSteuerung.csproj
 	mono stubs/PACSteuerung/bin/Debug/net48/PACSteuerung.exe &
 	trap "kill $!" EXIT
 	until (exec 3<>/dev/tcp/127.0.0.1/11000) 2>/dev/null; do sleep 0.2; done
