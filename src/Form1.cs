@@ -656,6 +656,8 @@ namespace DalvaRen
 							{
 								case DialogResult.Yes:
 									DateiSpeichern();
+									// nach dem Speichern schliessen, wenn es gelungen ist
+									if (!bTextVeraendert) goto case DialogResult.No;
 									break;
 								case DialogResult.Cancel:
 									// Cancel leaves the program open and unchanged, but the input
@@ -825,8 +827,8 @@ namespace DalvaRen
 				// Originalprogramm in PAC löschen
 				DialogResult dr;
 				// The controller copy is deleted before the new text is sent. If sending fails
-				// afterwards, the program no longer exists on the controller, and only the text
-				// box still holds it.
+				// afterwards, the program no longer exists on the controller, only the text box
+				// still holds it, and the user is told so.
 				int lRetCode = TcpWithPAC.LoescheProgrammInDerPAC(PACVerzeichnis[ProgrammNummerAusgwaehlt].NameMitType);
 				Thread.Sleep(1);
 				if ((lRetCode = TcpWithPAC.InititiereSendeProgrammAnPAC(PACVerzeichnis[ProgrammNummerAusgwaehlt].NameMitType))==0)
@@ -872,10 +874,6 @@ namespace DalvaRen
 
 									break;
 							}
-							// After a syntax error the program has already been deleted by the
-							// earlier delete call, so the user is told explicitly.
-							Form_MessageBoxOK form_messageBoxOK = new Form_MessageBoxOK("Programm ist gelöscht","Achtung !!!","Program is deleted","Attention !!!");
-							form_messageBoxOK.ShowDialog();
 						
 						}
 						else
@@ -895,6 +893,10 @@ namespace DalvaRen
 									break;
 							}
 						}
+						// After a failed send the program has already been deleted by the
+						// earlier delete call, so the user is told explicitly.
+						Form_MessageBoxOK form_messageBoxOK = new Form_MessageBoxOK("Programm ist gelöscht","Achtung !!!","Program is deleted","Attention !!!");
+						form_messageBoxOK.ShowDialog();
 					}
 					else
 					{
@@ -910,6 +912,8 @@ namespace DalvaRen
 				}
 				else
 				{
+					// As after a failed send, the text stays marked as changed.
+					bTextVeraendert = true;
 					Form_AusgabeKommunikationsfehler form_ausgabeKommunikationsFehler = new Form_AusgabeKommunikationsfehler(lRetCode);
 					dr = form_ausgabeKommunikationsFehler.ShowDialog();
 					switch ( dr )
@@ -924,6 +928,8 @@ namespace DalvaRen
 
 							break;
 					}
+					Form_MessageBoxOK form_messageBoxOK = new Form_MessageBoxOK("Programm ist gelöscht","Achtung !!!","Program is deleted","Attention !!!");
+					form_messageBoxOK.ShowDialog();
 				}
 		}
 

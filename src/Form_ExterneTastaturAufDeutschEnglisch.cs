@@ -122,6 +122,7 @@ namespace DalvaRen
 			// Blocks until the helper exits, so the dialog closes only after the layout has been
 			// switched.
 			TstKeyDeutsch.WaitForExit();
+			TstKeyDeutsch.Dispose();
 			this.Close();
 		}
 
@@ -132,6 +133,7 @@ namespace DalvaRen
 			TstKeyEnglish.StartInfo.FileName = @"\Windows\KeyboardEnglish.exe";
 			TstKeyEnglish.Start();
 			TstKeyEnglish.WaitForExit();
+			TstKeyEnglish.Dispose();
 			this.Close();
 		}
 

@@ -361,6 +361,7 @@ namespace DalvaRen
 			{
                 Form_MessageBoxOK frmMessageboxOK = new Form_MessageBoxOK("Kein Programm ausgewählt","Editor","No program selected","Editor");
 				frmMessageboxOK.ShowDialog();
+				frmMessageboxOK.Dispose();
 				return;
 			}
 			else

@@ -18,6 +18,7 @@ namespace DalvaRen
 		public static int DateiBufferAnzahlZeichen = 0;
 
 		private const int MAX_PROGRAMM_LAENGE = 500000;		// Maximale Programmlänge in Speicherstellen
+		private const int MAX_WARTEZEIT_ANTWORT = 10000;	// Millisekunden ohne Zeichen von der Steuerung, dann Fehler
 
 		//----------------------------------------------------------------------
 		//	WIN32 nur übergangsweise vorhanden für den PPC bzw TP105
@@ -55,8 +56,10 @@ namespace DalvaRen
 			 //  Verbindung zur Zielsteuerung aufnehmen Client erzeugen
 			 try
 			 {
+				 if (tcpPAC != null) tcpPAC.Close ();			// vorherige Verbindung freigeben
 				 tcpPAC = new TcpClient();
 				 tcpPAC.SendBufferSize = MAX_PROGRAMM_LAENGE + 10000;
+				 tcpPAC.ReceiveTimeout = MAX_WARTEZEIT_ANTWORT;		// Read wartet nicht unbegrenzt
 				 tcpPAC.Connect (AdresseIP, 11000); // Verbinde zur Steuerung auf Port 11000
 				 tcpStream = tcpPAC.GetStream();
 				 return true;
@@ -78,6 +81,7 @@ namespace DalvaRen
 			    }
 			    catch (SocketException socketEx_1104)
 			    {
+				    tcpPAC.Close ();
                     switch (Form1.BedienerSprache)
                     {
                         case Form1.SprachenType.DEUTSCH:
@@ -138,9 +142,8 @@ namespace DalvaRen
 		{
 			int index;
 			int Laenge = 0;
-			int stream_laenge;
 			bool Ende = false;
-			UTF8Encoding objUTF8 = new UTF8Encoding();
+			Encoding objLatin1 = Encoding.GetEncoding (28591);	// ein Byte je Zeichen, wie gesendet
 
 			Empfangen = "";
 
@@ -157,17 +160,12 @@ namespace DalvaRen
 
             	while (!Ende)
 				{
-                    stream_laenge = tcpPAC.Client.Available;
-					if (stream_laenge > 0)
-					{
-						Laenge = tcpStream.Read (ByteBuffer, 0, MAX_PROGRAMM_LAENGE);	// Lese alle vorhandenden Zeichen
-						Empfangen = Empfangen + objUTF8.GetString (ByteBuffer, 0, Laenge);
-					}
-					else
-					{
-						if (Laenge > 0)
-							Ende = true;
-					}
+					// Read wartet auf Zeichen, höchstens MAX_WARTEZEIT_ANTWORT
+					Laenge = tcpStream.Read (ByteBuffer, 0, MAX_PROGRAMM_LAENGE);	// Lese alle vorhandenden Zeichen
+					Empfangen = Empfangen + objLatin1.GetString (ByteBuffer, 0, Laenge);
+					// Die Antwort kann in Teilen ankommen und endet mit EOT; 0 Zeichen: Verbindung getrennt
+					if ((Laenge == 0) || (Empfangen.IndexOf ((char) 0x04, 0) >= 0))
+						Ende = true;
 				}
 				
 				lCmdQuittung = GetCmdQuittung ();
@@ -175,6 +173,7 @@ namespace DalvaRen
 
 			catch (Exception Excep)
 			{
+				lCmdQuittung = -1;		// keine Quittung der Steuerung
                 switch (Form1.BedienerSprache)
                 {
                     case Form1.SprachenType.DEUTSCH:
@@ -281,8 +280,9 @@ namespace DalvaRen
 			// Macht Senden und Empfangen
 			MacheSendeUndEmpfangStandartCmd ();
 			
-			// Kopiert Cmd in 'QuittungsWert'
-			GetIntQuittungsWert ();
+			// Kopiert Cmd in 'QuittungsWert', wenn die Antwort lang genug ist
+			if (Empfangen.Length >= 14)
+				GetIntQuittungsWert ();
 
 			return lCmdQuittung;
 		}
@@ -393,13 +393,20 @@ namespace DalvaRen
 				tcpStream.Write (ByteBuffer, 0, zIndex);
 				int Laenge = tcpStream.Read (ByteBuffer, 0, MAX_PROGRAMM_LAENGE);	// Lese alle vorhandenden Zeichen
 
-				UTF8Encoding objUTF8 = new UTF8Encoding();
-				Empfangen = objUTF8.GetString (ByteBuffer, 0, Laenge);
+				Encoding objLatin1 = Encoding.GetEncoding (28591);	// ein Byte je Zeichen, wie gesendet
+				Empfangen = objLatin1.GetString (ByteBuffer, 0, Laenge);
+				// Die Antwort kann in Teilen ankommen: weiterlesen bis EOT
+				while ((Laenge > 0) && (Empfangen.IndexOf ((char) 0x04, 0) < 0))
+				{
+					Laenge = tcpStream.Read (ByteBuffer, 0, MAX_PROGRAMM_LAENGE);
+					Empfangen = Empfangen + objLatin1.GetString (ByteBuffer, 0, Laenge);
+				}
 				lCmdQuittung = GetCmdQuittung ();
 			}
 							
 			catch (Exception Excep)
 			{
+				lCmdQuittung = -1;		// keine Quittung der Steuerung
                 switch (Form1.BedienerSprache)
                 {
                     case Form1.SprachenType.DEUTSCH:

@@ -10,7 +10,7 @@ namespace DalvaRen.Tests
 {
 	public class EditorJobTests : EditorTest
 	{
-		private const string Kontur = "N10 X(10)\r\nN20 Y(20)\r\nN30 X(0)\r\n";
+		private const string Kontur = "N10 X(10)\r\nN20 Y(20) ; Länge\r\nN30 X(0)\r\n";
 
 		[Fact]
 		public void Start_VersionsantwortGibtDateimenueFrei()
@@ -121,6 +121,27 @@ namespace DalvaRen.Tests
 			Assert.Contains("KONTUR.PNC\r\n2\r\nN20 Y(20\r\n9\r\nKlammer ( nicht geschlossen", gesehen[1]);
 			Assert.StartsWith("Achtung !!!|Programm ist gelöscht", gesehen[2]);
 			Assert.False(Steuerung.Programme.ContainsKey("KONTUR.PNC"));
+			Assert.True(Form1.bTextVeraendert);
+		}
+
+		[Fact]
+		public void Speichern_SteuerungAntwortetNicht_KommunikationsfehlerUndProgrammGeloescht()
+		{
+			Starte("DE", "PAC");
+			Oeffne("KONTUR.PNC");
+			(string, Action<Form>) meldung = ("MessageBoxForm", f => f.DialogResult = DialogResult.OK);
+			List<string> gesehen;
+
+			// Die Steuerung bleibt die Antworten auf Löschen und Sendebeginn schuldig.
+			lock (Steuerung.Programme)
+				gesehen = Beantworte(Menue("menuItem_DateiSpeichern").PerformClick,
+					Klick("Form_MessageBoxYesNo", "button_Yes"), meldung, meldung,
+					Klick("Form_AusgabeKommunikationsfehler", "button_OK"),
+					Klick("Form_MessageBoxOK", "button_Yes"));
+
+			Assert.StartsWith("mache Kommando", gesehen[1]);
+			Assert.Contains("Kommandofehler = -1", gesehen[3]);
+			Assert.StartsWith("Achtung !!!|Programm ist gelöscht", gesehen[4]);
 			Assert.True(Form1.bTextVeraendert);
 		}
 

@@ -30,7 +30,7 @@ namespace DalvaRen.Tests
 		protected EditorTest()
 		{
 			Directory.CreateDirectory(Ordner);
-			File.WriteAllText(Path.Combine(Ordner, "KONTUR.PNC"), "N10 X(10)\nN20 Y(20)\nN30 X(0)\n");
+			File.WriteAllText(Path.Combine(Ordner, "KONTUR.PNC"), "N10 X(10)\nN20 Y(20) ; Länge\nN30 X(0)\n");
 			File.WriteAllText(Path.Combine(Ordner, "BOHREN.PNC"), "N10 Z(-5)\r\n");
 			File.WriteAllText(Path.Combine(Ordner, "MELDUNG.PTX"), "Start\n");
 			File.WriteAllText(Path.Combine(Ordner, "ABLAUF.PAB"), "REF(X)\n");

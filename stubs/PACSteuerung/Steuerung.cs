@@ -66,7 +66,9 @@ namespace PACSteuerung
 			annehmen.Start();
 		}
 
-		// Liest jedes Telegramm bis EOT und beantwortet es mit einem einzigen Write.
+		// Liest jedes Telegramm bis EOT und beantwortet es in zwei Teilen: SOH, Code und STX, nach
+		// einer kurzen Pause der Rest. So kommt die Antwort wie über ein Netz in mehreren
+		// TCP-Segmenten an. Jedes Zeichen ist ein Byte (ISO 8859-1), in beiden Richtungen.
 		private void Bediene(TcpClient client)
 		{
 			using (client)
@@ -75,17 +77,25 @@ namespace PACSteuerung
 				BufferedStream lesen = new BufferedStream(stream);
 				StringBuilder telegramm = new StringBuilder();
 				int zeichen;
-				while ((zeichen = lesen.ReadByte()) >= 0)
+				try
 				{
-					if (zeichen != EOT)
+					while ((zeichen = lesen.ReadByte()) >= 0)
 					{
-						// Der Editor sendet jedes Zeichen als ein Byte.
-						telegramm.Append((char) zeichen);
-						continue;
+						if (zeichen != EOT)
+						{
+							telegramm.Append((char) zeichen);
+							continue;
+						}
+						byte[] antwort = Encoding.GetEncoding(28591).GetBytes(Beantworte(telegramm.ToString()));
+						stream.Write(antwort, 0, 6);
+						Thread.Sleep(50);
+						stream.Write(antwort, 6, antwort.Length - 6);
+						telegramm.Length = 0;
 					}
-					byte[] antwort = Encoding.UTF8.GetBytes(Beantworte(telegramm.ToString()));
-					stream.Write(antwort, 0, antwort.Length);
-					telegramm.Length = 0;
+				}
+				catch (IOException)
+				{
+					// Der Editor hat die Verbindung getrennt.
 				}
 			}
 		}
