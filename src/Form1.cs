@@ -893,10 +893,6 @@ namespace DalvaRen
 									break;
 							}
 						}
-						// After a failed send the program has already been deleted by the
-						// earlier delete call, so the user is told explicitly.
-						Form_MessageBoxOK form_messageBoxOK = new Form_MessageBoxOK("Programm ist gelöscht","Achtung !!!","Program is deleted","Attention !!!");
-						form_messageBoxOK.ShowDialog();
 					}
 					else
 					{
@@ -928,6 +924,11 @@ namespace DalvaRen
 
 							break;
 					}
+				}
+				// After a failed transfer start or send the program has already been deleted by
+				// the earlier delete call, so the user is told explicitly.
+				if (lRetCode != 0)
+				{
 					Form_MessageBoxOK form_messageBoxOK = new Form_MessageBoxOK("Programm ist gelöscht","Achtung !!!","Program is deleted","Attention !!!");
 					form_messageBoxOK.ShowDialog();
 				}
