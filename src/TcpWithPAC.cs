@@ -64,48 +64,48 @@ namespace DalvaRen
 				 tcpStream = tcpPAC.GetStream();
 				 return true;
                 } 
-		    catch (ArgumentNullException argNullEx_1104)
+		    catch (ArgumentNullException argNullEx)
 			    {
                     switch (Form1.BedienerSprache)
                     {
                         case Form1.SprachenType.DEUTSCH:
-                            System.Windows.Forms.MessageBox.Show(argNullEx_1104.Message, "Fehler: Verbinde mit PAC");
+                            System.Windows.Forms.MessageBox.Show(argNullEx.Message, "Fehler: Verbinde mit PAC");
                             break;
 
                         case Form1.SprachenType.ENGLISCH:
                         default:
-                            System.Windows.Forms.MessageBox.Show(argNullEx_1104.Message, "Error: connect with PAC");
+                            System.Windows.Forms.MessageBox.Show(argNullEx.Message, "Error: connect with PAC");
                             break;
                     }
                     return false;
 			    }
-			    catch (SocketException socketEx_1104)
+			    catch (SocketException socketEx)
 			    {
 				    tcpPAC.Close ();
                     switch (Form1.BedienerSprache)
                     {
                         case Form1.SprachenType.DEUTSCH:
-                            System.Windows.Forms.MessageBox.Show(socketEx_1104.Message, "Fehler: Verbinde mit PAC");
+                            System.Windows.Forms.MessageBox.Show(socketEx.Message, "Fehler: Verbinde mit PAC");
                             break;
 
                         case Form1.SprachenType.ENGLISCH:
                         default:
-                            System.Windows.Forms.MessageBox.Show(socketEx_1104.Message, "Error: connect with PAC");
+                            System.Windows.Forms.MessageBox.Show(socketEx.Message, "Error: connect with PAC");
                             break;
                     }
                     return false;
                 }
-			    catch (ObjectDisposedException objectDisposedEx_1104)
+			    catch (ObjectDisposedException objectDisposedEx)
 			    {
                     switch (Form1.BedienerSprache)
                     {
                         case Form1.SprachenType.DEUTSCH:
-                            System.Windows.Forms.MessageBox.Show(objectDisposedEx_1104.Message, "Fehler: Verbinde mit PAC");
+                            System.Windows.Forms.MessageBox.Show(objectDisposedEx.Message, "Fehler: Verbinde mit PAC");
                             break;
 
                         case Form1.SprachenType.ENGLISCH:
                         default:
-                            System.Windows.Forms.MessageBox.Show(objectDisposedEx_1104.Message, "Error: connect with PAC");
+                            System.Windows.Forms.MessageBox.Show(objectDisposedEx.Message, "Error: connect with PAC");
                             break;
                     }
                     return false;
