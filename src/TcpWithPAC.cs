@@ -196,21 +196,21 @@ namespace DalvaRen
 			int zStelle;
 
 			zStelle = Empfangen[6] & 0x0f;
-			Zahl = Zahl + (int) (zStelle << 28);
+			Zahl = Zahl + (zStelle << 28);
 			zStelle = Empfangen[7] & 0x0f;
-			Zahl = Zahl + (int) (zStelle << 24);
+			Zahl = Zahl + (zStelle << 24);
 			zStelle = Empfangen[8] & 0x0f;
-			Zahl = Zahl + (int) (zStelle << 20);
+			Zahl = Zahl + (zStelle << 20);
 			zStelle = Empfangen[9] & 0x0f;
-			Zahl = Zahl + (int) (zStelle << 16);
+			Zahl = Zahl + (zStelle << 16);
 			zStelle = Empfangen[10] &0x0f;
-			Zahl = Zahl + (int) (zStelle << 12);
+			Zahl = Zahl + (zStelle << 12);
 			zStelle = Empfangen[11] & 0x0f;
-			Zahl = Zahl + (int) (zStelle << 8);
+			Zahl = Zahl + (zStelle << 8);
 			zStelle = Empfangen[12] & 0x0f;
-			Zahl = Zahl + (int) (zStelle << 4);
+			Zahl = Zahl + (zStelle << 4);
 			zStelle = Empfangen[13] & 0x0f;
-			Zahl = Zahl + (int) zStelle;
+			Zahl = Zahl + zStelle;
 
 			lQuittungsWert = Zahl;
 
@@ -321,7 +321,7 @@ namespace DalvaRen
 		{
 			Senden = WinPAC_CmdHoleProgramm_1101;
 			Senden = Senden + NameMitKennung;
-			Senden = Senden + (char) 0x03 + "00" + (char) 0x04;;
+			Senden = Senden + (char) 0x03 + "00" + (char) 0x04;
 
 			return (MacheSendeUndEmpfangStandartCmd ());		// Macht Senden und Empfangen
 		}
@@ -332,7 +332,7 @@ namespace DalvaRen
 		{
 			Senden = WinPAC_CmdLoescheProgramm_0102;
 			Senden = Senden + NameMitKennung;
-			Senden = Senden + (char) 0x03 + "00" + (char) 0x04;;
+			Senden = Senden + (char) 0x03 + "00" + (char) 0x04;
 
 			// Macht Senden und Empfangen
 			MacheSendeUndEmpfangStandartCmd ();
@@ -346,7 +346,7 @@ namespace DalvaRen
 		{
 			Senden = WinPAC_CmdInitSendeProgramm_0100;
 			Senden = Senden + NameMitKennung;
-			Senden = Senden + (char) 0x03 + "00" + (char) 0x04;;
+			Senden = Senden + (char) 0x03 + "00" + (char) 0x04;
 
 			// Macht Senden und Empfangen
 			MacheSendeUndEmpfangStandartCmd ();
@@ -365,7 +365,7 @@ namespace DalvaRen
 				int	zIndex;
 				
 				zIndex = 0;
-				ByteBuffer[zIndex++] = ((byte) (0x01));
+				ByteBuffer[zIndex++] = (byte) 0x01;
 				ByteBuffer[zIndex++] = (byte) '0';
 				ByteBuffer[zIndex++] = (byte) '1';
 				ByteBuffer[zIndex++] = (byte) '0';
