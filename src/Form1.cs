@@ -321,7 +321,7 @@ namespace DalvaRen
 			// menuItem_HilfeInfo
 			// 
 			this.menuItem_HilfeInfo.Text = "Info";
-			this.menuItem_HilfeInfo.Click += new System.EventHandler(this.menuItem2_Click);
+			this.menuItem_HilfeInfo.Click += new System.EventHandler(this.menuItem_HilfeInfo_Click);
 			// 
 			// statusBar1
 			// 
@@ -813,7 +813,7 @@ namespace DalvaRen
 			}
 		}
 
-		private void menuItem2_Click(object sender, System.EventArgs e)
+		private void menuItem_HilfeInfo_Click(object sender, System.EventArgs e)
 		{
 			Form_About form_about = new Form_About();
 			form_about.ShowDialog();
@@ -963,8 +963,8 @@ namespace DalvaRen
 		{
 			DialogResult dr;
 			
-			Form_MessageBoxYesNo	messageBoxOK = new Form_MessageBoxYesNo("wirklich alle Änderungen verwerfen\nund Original Datei laden","Meldung","undo alland\nreally load original file","Message");
-			dr = messageBoxOK.ShowDialog();
+			Form_MessageBoxYesNo	messageBoxYesNo = new Form_MessageBoxYesNo("wirklich alle Änderungen verwerfen\nund Original Datei laden","Meldung","undo alland\nreally load original file","Message");
+			dr = messageBoxYesNo.ShowDialog();
 			switch (dr)
 			{
 				case DialogResult.Yes:
