@@ -95,8 +95,7 @@ namespace DalvaRen
 			bool	NachNamenSortieren;
 			string  TempString;
 			string	TempString2;
-			string  TempString3;
-			string	TempString4;
+			string	ProgrammTyp;
 			int		PosKomma;
 			int		stellepunkt;
 			int		PositionEndeControl;
@@ -125,7 +124,7 @@ namespace DalvaRen
 					// The type is the three characters after the first dot. Without a dot,
 					// PositionPunkt is -1 and the first three characters are taken.
 					PositionPunkt = TempString2.IndexOf('.',0);
-					TempString4   = TempString2.Substring(PositionPunkt + 1,3);
+					ProgrammTyp   = TempString2.Substring(PositionPunkt + 1,3);
 					switch(comboBox_ProgrammTypen.SelectedIndex)
 					{
 						case 0:	// Programmfilter ist »alle«
@@ -137,7 +136,7 @@ namespace DalvaRen
 
 						case 1:  // Programmfilter ist »PNC«
 						{
-							if(TempString4 == "PNC")
+							if(ProgrammTyp == "PNC")
 							{
 								Form1.PACVerzeichnis[iZaehler].NameMitType = TempString2;
 								NachNamenSortieren = true;
@@ -147,7 +146,7 @@ namespace DalvaRen
 
 						case 2:  // Programmfilter ist »PTX«
 						{
-							if(TempString4 == "PTX")
+							if(ProgrammTyp == "PTX")
 							{
 								Form1.PACVerzeichnis[iZaehler].NameMitType = TempString2;
 								NachNamenSortieren = true;
@@ -157,7 +156,7 @@ namespace DalvaRen
 
 						case 3:  // Programmfilter ist »PAB«
 						{
-							if(TempString4 == "PAB")
+							if(ProgrammTyp == "PAB")
 							{
 								Form1.PACVerzeichnis[iZaehler].NameMitType = TempString2;
 								NachNamenSortieren = true;
@@ -167,7 +166,7 @@ namespace DalvaRen
 
 						case 4:  // Programmfilter ist »PNX«
 						{
-							if(TempString4 == "PNX")
+							if(ProgrammTyp == "PNX")
 							{
 								Form1.PACVerzeichnis[iZaehler].NameMitType = TempString2;
 								NachNamenSortieren = true;
@@ -198,8 +197,7 @@ namespace DalvaRen
 
 							// Satz abschneiden
 							stellepunkt++;
-							TempString3 = TempString.Substring(stellepunkt,TempString.Length - stellepunkt);
-							TempString = TempString3;
+							TempString = TempString.Substring(stellepunkt,TempString.Length - stellepunkt);
 						}
 						else
 						{
@@ -218,8 +216,7 @@ namespace DalvaRen
 						if(stellepunkt > 0)
 						{
 							stellepunkt ++;
-							TempString3 = TempString.Substring(stellepunkt,TempString.Length - stellepunkt);
-							TempString = TempString3;
+							TempString = TempString.Substring(stellepunkt,TempString.Length - stellepunkt);
 						}
 						else
 						{
