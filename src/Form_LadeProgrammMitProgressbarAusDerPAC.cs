@@ -97,7 +97,7 @@ namespace DalvaRen
 		/// </summary>
 		public int DisplayMitLade()
 		{
-			int iTempLaenge;
+			int iZeichen;
 			int iPosAnfang;
 			int iPosEnde;
 			int iPosZaehler;
@@ -125,9 +125,9 @@ namespace DalvaRen
 				{   // copy the characters between STX and ETX
 					for(iPosZaehler = (iPosAnfang+1); iPosZaehler < iPosEnde; iPosZaehler ++)
 					{
-						iTempLaenge = TcpWithPAC.Empfangen[iPosZaehler];
+						iZeichen = TcpWithPAC.Empfangen[iPosZaehler];
 						// Each CR gets an LF appended, so lines end with CR LF.
-						if(iTempLaenge == '\r') 
+						if(iZeichen == '\r') 
 						{	// store the CR and append an LF
 							TcpWithPAC.StringQuittung = TcpWithPAC.StringQuittung  + TcpWithPAC.Empfangen[iPosZaehler];
 							TcpWithPAC.StringQuittung = TcpWithPAC.StringQuittung  + '\n';
